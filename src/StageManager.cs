@@ -162,6 +162,7 @@ public class StageManager : MonoBehaviour
     {
         // Frame rate is capped at 60; AntiSpeedHack flags rates over 70.
         Application.targetFrameRate = 60;
+        this.managerGUI = FindObjectOfType<GUIManagerBase>();
 
         EventHelper.Instance.EventOnUpdate += OnEventOnUpdate;
         EventHelper.Instance.EventUpdateEvery20ms += OnEventUpdateEvery20ms;

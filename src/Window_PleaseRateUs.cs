@@ -24,7 +24,7 @@ public class Window_PleaseRateUs : MonoBehaviour {
 	public void OnButtonClick_Rate () {
 		Sound_Helper.Instance.MakeSound_button_click();
 		// The store page opens outside the game, and the game then starts regardless.
-		Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.birdgame");
+		Application.OpenURL(Const.URL_DOWNLOAD_SITE);
 		anim.Play("Close");
 		Destroy(gameObject, .34f);
 		GUI_Manager.Instance.StartGame();
