@@ -7,10 +7,10 @@ using UnityEngine;
 
 public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseManager>
 {
-	public static event Action<BillingResult> ActionBillingSetupFinished = delegate { };
-	public static event Action<BillingResult> ActionRetrieveProducsFinished = delegate { };
-	public static event Action<BillingResult> ActionProductPurchased = delegate { };
-	public static event Action<BillingResult> ActionProductConsumed = delegate { };
+	public static event Action<BillingResult> ActionBillingSetupFinished;
+	public static event Action<BillingResult> ActionRetrieveProducsFinished;
+	public static event Action<BillingResult> ActionProductPurchased;
+	public static event Action<BillingResult> ActionProductConsumed;
 
 	/// <summary>Set only by a test's own call; nothing in the game or the example sets it.</summary>
 	public bool AnswersPaid;
@@ -26,12 +26,12 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 
 	public void LoadStore(string base64EncodedPublicKey)
 	{
-		ActionBillingSetupFinished(new BillingResult(true, null));
+		ActionBillingSetupFinished?.Invoke(new BillingResult(true, null));
 	}
 
 	public void RetrieveProducDetails()
 	{
-		ActionRetrieveProducsFinished(new BillingResult(true, null));
+		ActionRetrieveProducsFinished?.Invoke(new BillingResult(true, null));
 	}
 
 	public void Purchase(string SKU)
@@ -41,12 +41,12 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 		{
 			Inventory.Add(SKU);
 		}
-		ActionProductPurchased(new BillingResult(paid, new GooglePurchaseTemplate(SKU)));
+		ActionProductPurchased?.Invoke(new BillingResult(paid, new GooglePurchaseTemplate(SKU)));
 	}
 
 	public void Consume(string SKU)
 	{
-		ActionProductConsumed(new BillingResult(Inventory.Remove(SKU), new GooglePurchaseTemplate(SKU)));
+		ActionProductConsumed?.Invoke(new BillingResult(Inventory.Remove(SKU), new GooglePurchaseTemplate(SKU)));
 	}
 }
 

@@ -8,18 +8,18 @@ using UnityEngine;
 
 public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 {
-	public static event Action<GooglePlayConnectionResult> ActionConnectionResultReceived = delegate { };
+	public static event Action<GooglePlayConnectionResult> ActionConnectionResultReceived;
 
 	public void Connect()
 	{
-		ActionConnectionResultReceived(new GooglePlayConnectionResult(true));
+		ActionConnectionResultReceived?.Invoke(new GooglePlayConnectionResult(true));
 	}
 }
 
 public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 {
-	public static event Action<GooglePlayResult> ActionAchievementsLoaded = delegate { };
-	public static event Action<GP_LeaderboardResult> ActionScoreSubmited = delegate { };
+	public static event Action<GooglePlayResult> ActionAchievementsLoaded;
+	public static event Action<GP_LeaderboardResult> ActionScoreSubmited;
 
 	readonly SortedDictionary<string, long> bestScores = new SortedDictionary<string, long>();
 	readonly SortedDictionary<string, GPAchievement> achievements = new SortedDictionary<string, GPAchievement>();
@@ -30,7 +30,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 		{
 			bestScores[leaderboardId] = score;
 		}
-		ActionScoreSubmited(new GP_LeaderboardResult(true));
+		ActionScoreSubmited?.Invoke(new GP_LeaderboardResult(true));
 	}
 
 	public void UnlockAchievementById(string achievementId)
@@ -40,7 +40,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 
 	public void LoadAchievements()
 	{
-		ActionAchievementsLoaded(new GooglePlayResult(true));
+		ActionAchievementsLoaded?.Invoke(new GooglePlayResult(true));
 	}
 
 	public GPAchievement GetAchievement(string achievementId)
