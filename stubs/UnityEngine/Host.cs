@@ -152,14 +152,7 @@ namespace UnityEngine
 			tapQueued = false;
 			keysQueued.Clear();
 
-			foreach (MonoBehaviour b in Behaviours().Where(b => b.awoken && !b.started))
-			{
-				if (Running(b) && !b.started)
-				{
-					b.started = true;
-					b.Call("Start");
-				}
-			}
+			StartBehaviours();
 			foreach (string message in new[] { "FixedUpdate", "Update" })
 			{
 				foreach (MonoBehaviour b in Behaviours().Where(b => b.started))
@@ -200,6 +193,20 @@ namespace UnityEngine
 				string name = levelToLoad;
 				levelToLoad = null;
 				Load(name);
+			}
+		}
+
+		/// <summary>Start runs once, before the first Update after Awake; a scene just loaded gets it
+		/// at once, so that it is never seen unstarted.</summary>
+		static void StartBehaviours()
+		{
+			foreach (MonoBehaviour b in Behaviours().Where(b => b.awoken && !b.started))
+			{
+				if (Running(b) && !b.started)
+				{
+					b.started = true;
+					b.Call("Start");
+				}
 			}
 		}
 
@@ -288,6 +295,7 @@ namespace UnityEngine
 					b.Call("OnLevelWasLoaded", sceneOrder.IndexOf(name));
 				}
 			}
+			StartBehaviours();
 		}
 
 		internal static void Register(GameObject go)
