@@ -19,23 +19,6 @@ public class SoloRuleTests
 		return string.Join(" ", images.Where(i => i.enabled).Select(i => i.sprite.name));
 	}
 
-	/// <summary>Runs the action with standard output captured, and gives what it printed.</summary>
-	static string Printed(Action action)
-	{
-		TextWriter console = Console.Out;
-		StringWriter printed = new StringWriter();
-		Console.SetOut(printed);
-		try
-		{
-			action();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return printed.ToString();
-	}
-
 	[Fact]
 	public void ScoreDigitsAreCentredWithANarrowerOne()
 	{
@@ -80,7 +63,7 @@ public class SoloRuleTests
 		PowerBar bar = GUI_Manager.Instance.powerBar;
 		bar.StartReduce();
 
-		string printed = Printed(() => Host.Frames(60 * 21));
+		string printed = World.Printed(() => Host.Frames(60 * 21));
 		Assert.Equal(new[] { "sound: countDown", "sound: countDown", "sound: countDown", "sound: exhaust" }, printed.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("sound: ")));
 		Assert.False(GUI_Manager.Instance._controller.canFly);
 		bar.Restore();
@@ -171,7 +154,7 @@ public class SoloRuleTests
 
 		Transform next = moved.Where(t => t.name.StartsWith("Enemy") && t.position.y > bird.position.y).OrderBy(t => t.position.y).First();
 		bird.position = new Vector3(bird.position.x, next.position.y + 0.5f, bird.position.z);
-		string printed = Printed(() => Host.Frames(2));
+		string printed = World.Printed(() => Host.Frames(2));
 		Assert.Contains("sound: score", printed);
 	}
 

@@ -48,4 +48,27 @@ public static class World
 	{
 		target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, null);
 	}
+
+	/// <summary>Runs the action with standard output captured, and gives what it printed.</summary>
+	public static string Printed(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter printed = new StringWriter();
+		Console.SetOut(printed);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return printed.ToString();
+	}
+
+	/// <summary>The title and text of the message window on top.</summary>
+	public static string Message()
+	{
+		return Find("Title").GetComponent<UnityEngine.UI.Text>().text + ": " + Find("Text").GetComponent<UnityEngine.UI.Text>().text;
+	}
 }

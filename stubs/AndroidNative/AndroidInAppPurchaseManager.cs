@@ -1,6 +1,6 @@
 // Stand-in for the Android Native plugin's Google Play billing, answering unpaid: the store loads
-// and product details arrive, the inventory holds no purchase unless a test puts one there, and a
-// purchase fails unless a test itself sets AnswersPaid.
+// and product details arrive (unless a test takes it Offline), the inventory holds no purchase
+// unless a test puts one there, and a purchase fails unless a test itself sets AnswersPaid.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,6 +15,9 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 	/// <summary>Set only by a test's own call; nothing in the game or the example sets it.</summary>
 	public bool AnswersPaid;
 
+	/// <summary>Set by a test for a connection that fails.</summary>
+	public bool Offline;
+
 	readonly List<string> products = new List<string>();
 
 	public AndroidInventory Inventory { get; } = new AndroidInventory();
@@ -26,12 +29,12 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 
 	public void LoadStore(string base64EncodedPublicKey)
 	{
-		ActionBillingSetupFinished?.Invoke(new BillingResult(true, null));
+		ActionBillingSetupFinished?.Invoke(new BillingResult(!Offline, null));
 	}
 
 	public void RetrieveProducDetails()
 	{
-		ActionRetrieveProducsFinished?.Invoke(new BillingResult(true, null));
+		ActionRetrieveProducsFinished?.Invoke(new BillingResult(!Offline, null));
 	}
 
 	public void Purchase(string SKU)
