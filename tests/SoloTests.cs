@@ -107,7 +107,7 @@ public class SoloTests : IClassFixture<SoloRound>
 	}
 
 	[Fact]
-	public void EnemiesTurnAtTheWallsStompingBouncesAndTouchingFromBelowKills()
+	public void EnemiesTurnStompingBouncesTouchingKillsAndTheBackgroundFollows()
 	{
 		Vector2[][] enemies = round.Screens().Select(s => SoloRound.Positions(s, "sprite Enemy(Clone)")).Where(e => e.Length == 6).ToArray();
 		Assert.All(enemies.SelectMany(e => e), e => Assert.InRange(e.x, -5.7f, 5.7f));
@@ -121,6 +121,10 @@ public class SoloTests : IClassFixture<SoloRound>
 		Vector2 bird = SoloRound.Positions(death, "player")[0];
 		Assert.Contains(SoloRound.Positions(death, "sprite Enemy(Clone)"), e => e.y > bird.y && Math.Abs(e.y - bird.y) < 2.1f);
 		Assert.DoesNotContain(round.Screens().Last(), l => l.StartsWith("  sprite Ground") || l.StartsWith("  sprite Sky"));
+		float[] sky = round.Screens().SelectMany(s => SoloRound.Positions(s, "sprite Sky")).Select(p => p.y).ToArray();
+		Assert.True(sky.Last() > sky.First() + 1f);
+		float[] clouds = round.Screens().Select(s => SoloRound.Positions(s, "sprite Cloud(Clone)").Max(p => p.y)).ToArray();
+		Assert.True(clouds.Last() > clouds.First() + 40f);
 	}
 
 	[Fact]
