@@ -8,9 +8,15 @@ using UnityEngine;
 /// scripts' static state set back as at launch, PlayerPrefs in a fresh folder.</summary>
 public static class World
 {
+	static string folder;
+
 	public static string Fresh()
 	{
 		Host.Reset();
+		if (folder != null && Directory.Exists(folder))
+		{
+			Directory.Delete(folder, true);
+		}
 		foreach (Type type in typeof(Code).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
 		{
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
@@ -21,7 +27,7 @@ public static class World
 		SceneReseter.Reset_SoloAndMultiplayerMode();
 		FieldInfo adsTimer = typeof(MyPluginsManager).GetField("adsTimer", BindingFlags.Static | BindingFlags.NonPublic);
 		adsTimer.SetValue(null, typeof(MyPluginsManager).GetField("adsTimeInterval", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
-		string folder = Path.Combine(Path.GetTempPath(), "game-world-" + Guid.NewGuid().ToString("N"));
+		folder = Path.Combine(Path.GetTempPath(), "game-world-" + Guid.NewGuid().ToString("N"));
 		Host.DataPath = folder;
 		return folder;
 	}

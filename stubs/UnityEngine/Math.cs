@@ -29,7 +29,7 @@ namespace UnityEngine
 
 		public override string ToString()
 		{
-			return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")";
+			return "(" + x.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + ", " + y.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + ")";
 		}
 	}
 
@@ -78,11 +78,6 @@ namespace UnityEngine
 		public static Vector3 operator *(Vector3 a, float d)
 		{
 			return new Vector3(a.x * d, a.y * d, a.z * d);
-		}
-
-		public override string ToString()
-		{
-			return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")";
 		}
 	}
 
@@ -161,11 +156,6 @@ namespace UnityEngine
 		public static Color operator *(Color a, Color b)
 		{
 			return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a);
-		}
-
-		public override string ToString()
-		{
-			return "RGBA(" + r.ToString("0.00") + ", " + g.ToString("0.00") + ", " + b.ToString("0.00") + ", " + a.ToString("0.00") + ")";
 		}
 	}
 
