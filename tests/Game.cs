@@ -48,6 +48,12 @@ public sealed class Game : IDisposable
 		return lines.Skip(start).TakeWhile((l, i) => i == 0 || l.StartsWith("  ")).ToArray();
 	}
 
+	/// <summary>The nth "show" in the output, counted from 1.</summary>
+	public static string[] Screen(string output, int nth)
+	{
+		return LastScreen("scene: " + output.Split("scene: ")[nth]);
+	}
+
 	public void Dispose()
 	{
 		if (Directory.Exists(DataPath))

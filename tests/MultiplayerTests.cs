@@ -17,12 +17,6 @@ public class MultiplayerTests
 		return game.Play(new[] { "frames 200", "click Multiplayer", "frames 60" }.Concat(commands).ToArray());
 	}
 
-	static string[] Screen(string output, int nth)
-	{
-		string[] parts = output.Split("scene: ");
-		return Game.LastScreen("scene: " + parts[nth]);
-	}
-
 	static Vector2 Player(string[] screen, int id)
 	{
 		return SoloRound.Positions(screen, "player Player" + id)[0];
@@ -38,25 +32,25 @@ public class MultiplayerTests
 				"click P1HatNext", "show", "click P1HatNext", "show", "click P1HatPrev", "click P1CharacterPrev", "frames 6", "show", "frames 6", "show",
 				"click Confirm", "frames 60", "show", "prefs", "click Menu", "frames 10", "show");
 
-			Assert.Contains("  ui P2Hat: image hat_0", Screen(output, 1));
-			Assert.DoesNotContain(Screen(output, 1), l => l.StartsWith("  ui P3"));
-			Assert.Contains("  ui P4Hat: image hat_0", Screen(output, 2));
-			Assert.DoesNotContain(Screen(output, 3), l => l.StartsWith("  ui P3"));
-			Assert.Contains("  ui P1Hat: image hat_2", Screen(output, 4));
-			Assert.Contains("  ui P1Hat: image hat_0", Screen(output, 5));
-			Assert.Contains("  ui P1Hat: image hat_2", Screen(output, 6));
-			string[] frames = Screen(output, 6).Concat(Screen(output, 7)).Where(l => l.StartsWith("  ui P1Character:")).ToArray();
+			Assert.Contains("  ui P2Hat: image hat_0", Game.Screen(output, 1));
+			Assert.DoesNotContain(Game.Screen(output, 1), l => l.StartsWith("  ui P3"));
+			Assert.Contains("  ui P4Hat: image hat_0", Game.Screen(output, 2));
+			Assert.DoesNotContain(Game.Screen(output, 3), l => l.StartsWith("  ui P3"));
+			Assert.Contains("  ui P1Hat: image hat_2", Game.Screen(output, 4));
+			Assert.Contains("  ui P1Hat: image hat_0", Game.Screen(output, 5));
+			Assert.Contains("  ui P1Hat: image hat_2", Game.Screen(output, 6));
+			string[] frames = Game.Screen(output, 6).Concat(Game.Screen(output, 7)).Where(l => l.StartsWith("  ui P1Character:")).ToArray();
 			Assert.All(frames, l => Assert.StartsWith("  ui P1Character: image bird3_", l));
 			Assert.NotEqual(frames[0], frames[1]);
 
-			string[] menu = Screen(output, 8);
+			string[] menu = Game.Screen(output, 8);
 			Assert.Contains("  ui Start: image button_start button", menu);
 			Assert.DoesNotContain(menu, l => l.StartsWith("  ui AddPlayer"));
 			Assert.Contains(menu, l => l.StartsWith("  player Player1:") && l.EndsWith("character bird3_0 hat hat_2"));
 			Assert.Contains("Active_Hat_ID_1 = 2", output);
 			Assert.Contains("HasMultiplayerModeBeenPlayed = 1", output);
 
-			string[] reopened = Screen(output, 9);
+			string[] reopened = Game.Screen(output, 9);
 			Assert.Contains("  ui AddPlayer: image button_addplayer button", reopened);
 			Assert.All(reopened.Where(l => l.StartsWith("  player")), l => Assert.Contains("iState 4", l));
 		}
@@ -70,18 +64,18 @@ public class MultiplayerTests
 			string output = Play(game, new Dictionary<string, int> { { "HasMultiplayerModeBeenPlayed", 1 } },
 				"click Start", "frames 30", "show", "click P1", "frames 1", "show", "click P2", "frames 24", "show", "frames 15", "show");
 
-			string[] start = Screen(output, 1);
+			string[] start = Game.Screen(output, 1);
 			Assert.Contains("  ui P2: image button_p2 button", start);
 			Assert.DoesNotContain(start, l => l.StartsWith("  ui P3"));
 			Assert.Equal(new Vector2(-3f, -0.2f), Player(start, 1));
 			Assert.Equal(new Vector2(3f, -0.2f), Player(start, 2));
 			Assert.Contains("iState 1", start.Last());
 
-			string[] first = Screen(output, 2);
+			string[] first = Game.Screen(output, 2);
 			Assert.Contains("iState 2", first[first.Length - 2]);
 			Assert.Equal(new Vector2(3f, -0.2f), Player(first, 2));
-			Assert.True(Player(Screen(output, 3), 2).x < 3f);
-			Assert.True(Player(Screen(output, 4), 1).x < Player(Screen(output, 3), 1).x);
+			Assert.True(Player(Game.Screen(output, 3), 2).x < 3f);
+			Assert.True(Player(Game.Screen(output, 4), 1).x < Player(Game.Screen(output, 3), 1).x);
 			Assert.DoesNotContain("sound: score", output);
 			Assert.DoesNotContain("Coin(Clone)", output);
 		}
@@ -102,26 +96,26 @@ public class MultiplayerTests
 		{
 			string output = game.Play(commands.ToArray());
 
-			Assert.Contains("  ui WhoWinsThisRound: text \"<color=#ff7559>Player 1</color> Wins!\"", Screen(output, 2));
-			Assert.Contains("  ui P1Star1: image star", Screen(output, 2));
-			Assert.DoesNotContain(Screen(output, 2), l => l.StartsWith("  ui P1Star2"));
-			Assert.Contains("  ui ExitVs: image button_exitvs button", Screen(output, 3));
-			Assert.DoesNotContain(Screen(output, 3), l => l.StartsWith("  ui VsP"));
-			Assert.DoesNotContain(Screen(output, 4), l => l.StartsWith("  ui ExitVs"));
-			Assert.Contains("  ui P1Star1: image star", Screen(output, 4));
-			Assert.Contains("  ui P1Star2: image star", Screen(output, 4));
+			Assert.Contains("  ui WhoWinsThisRound: text \"<color=#ff7559>Player 1</color> Wins!\"", Game.Screen(output, 2));
+			Assert.Contains("  ui P1Star1: image star", Game.Screen(output, 2));
+			Assert.DoesNotContain(Game.Screen(output, 2), l => l.StartsWith("  ui P1Star2"));
+			Assert.Contains("  ui ExitVs: image button_exitvs button", Game.Screen(output, 3));
+			Assert.DoesNotContain(Game.Screen(output, 3), l => l.StartsWith("  ui VsP"));
+			Assert.DoesNotContain(Game.Screen(output, 4), l => l.StartsWith("  ui ExitVs"));
+			Assert.Contains("  ui P1Star1: image star", Game.Screen(output, 4));
+			Assert.Contains("  ui P1Star2: image star", Game.Screen(output, 4));
 
-			string[] winner = Screen(output, 7);
-			string[] later = Screen(output, 8);
+			string[] winner = Game.Screen(output, 7);
+			string[] later = Game.Screen(output, 8);
 			Assert.Contains("  ui WhoWins: text \"<color=#ff7559>Player 1</color> Wins!\"", winner);
 			Assert.Contains("  ui P1Star3: image star", winner);
 			Assert.Contains("  ui WinnerHat: image hat_0", winner);
 			Assert.NotEqual(winner.Single(l => l.StartsWith("  ui WinnerCharacter")), later.Single(l => l.StartsWith("  ui WinnerCharacter")));
 			Assert.Contains("  ui Exit: image button_exit button", winner);
 
-			Assert.Equal("scene: stage_1", Screen(output, 9)[0]);
-			Assert.Contains("  ui Logo: image logo", Screen(output, 9));
-			string[] again = Screen(output, 10);
+			Assert.Equal("scene: stage_1", Game.Screen(output, 9)[0]);
+			Assert.Contains("  ui Logo: image logo", Game.Screen(output, 9));
+			string[] again = Game.Screen(output, 10);
 			Assert.Contains("  ui Start: image button_start button", again);
 			Assert.DoesNotContain(again, l => l.StartsWith("  ui ExitVs") || l.StartsWith("  ui VsP"));
 		}
@@ -134,13 +128,13 @@ public class MultiplayerTests
 		{
 			string output = Play(game, new Dictionary<string, int>(),
 				"click AddPlayer", "click Confirm", "frames 60", "click Start", "frames 30", "show", "click P3", "frames 10", "show");
-			string[] start = Screen(output, 1);
+			string[] start = Game.Screen(output, 1);
 			Assert.Contains("  ui P3: image button_p3 button", start);
 			Assert.DoesNotContain(start, l => l.StartsWith("  ui P4"));
 			Assert.Equal(new Vector2(-4.4f, -0.2f), Player(start, 1));
 			Assert.Equal(new Vector2(0f, -0.2f), Player(start, 2));
 			Assert.Equal(new Vector2(4.4f, -0.2f), Player(start, 3));
-			Assert.True(Player(Screen(output, 2), 3).x < 4.4f);
+			Assert.True(Player(Game.Screen(output, 2), 3).x < 4.4f);
 		}
 	}
 }

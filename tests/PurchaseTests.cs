@@ -30,11 +30,10 @@ public class PurchaseTests
 		{
 			string output = game.Play("frames 200", "click NoAds", "click BuyCoins", "frames 2", "show", "click Buy500", "frames 1", "show", "frames 60", "show",
 				"click OK", "frames 30", "click Restore", "frames 61", "show");
-			string[] screens = output.Split("scene: ");
-			Assert.Single(Game.LastScreen("scene: " + screens[1]), l => l.StartsWith("  ui IAPWindow(Clone)"));
-			Assert.Contains("  ui WaitingText: text \"Please wait...\"", Game.LastScreen("scene: " + screens[2]));
-			Assert.Contains("  ui Title: text \"Purchase Failed\"", Game.LastScreen("scene: " + screens[3]));
-			Assert.DoesNotContain(Game.LastScreen("scene: " + screens[3]), l => l.StartsWith("  ui Waiting"));
+			Assert.Single(Game.Screen(output, 1), l => l.StartsWith("  ui IAPWindow(Clone)"));
+			Assert.Contains("  ui WaitingText: text \"Please wait...\"", Game.Screen(output, 2));
+			Assert.Contains("  ui Title: text \"Purchase Failed\"", Game.Screen(output, 3));
+			Assert.DoesNotContain(Game.Screen(output, 3), l => l.StartsWith("  ui Waiting"));
 			Assert.Contains("  ui Title: text \"Restoration Failed\"", Game.LastScreen(output));
 		}
 	}
