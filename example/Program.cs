@@ -12,7 +12,7 @@ public static class Program
 		string data = Environment.GetEnvironmentVariable("GAME_DATA");
 		if (string.IsNullOrEmpty(data))
 		{
-			data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "BoloBird");
+			data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "BirdClimbGame");
 		}
 		Host.DataPath = data;
 		Scenes.Register();

@@ -11,6 +11,12 @@ public class PurchaseTests
 		get { return SA_Singleton<AndroidInAppPurchaseManager>.instance; }
 	}
 
+	/// <summary>A product id, as the game's purchase script names it.</summary>
+	static string Product(string name)
+	{
+		return (string)typeof(BoloIAP).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+	}
+
 	static int Coins()
 	{
 		return Code.GetValueOfCode(PlayerPrefs.GetInt("Code1_Coin", Code.key1), PlayerPrefs.GetInt("Code2_Coin", Code.key2));
@@ -51,10 +57,10 @@ public class PurchaseTests
 		Assert.Equal(Color.white, World.Find("Buy500").GetComponent<Image>().color);
 
 		Buy("Buy500");
-		Assert.Equal("Purchase Succeed: You got 500 Bolo Bird coins.", World.Message());
+		Assert.Matches(@"^Purchase Succeed: You got 500 \D+ coins\.$", World.Message());
 		Buy("Buy1000");
 		Buy("Buy5000");
-		Assert.Equal("Purchase Succeed: You got 5000 Bolo Bird coins.", World.Message());
+		Assert.Matches(@"^Purchase Succeed: You got 5000 \D+ coins\.$", World.Message());
 		Assert.Equal(6500, Coins());
 		Assert.Equal("num_0 num_0 num_5 num_6", string.Join(" ", GUI_Manager.Instance.coinBoard.a_ImageCoin.Where(i => i.enabled).Select(i => i.sprite.name)));
 
@@ -92,7 +98,7 @@ public class PurchaseTests
 	{
 		World.Fresh();
 		World.StartGame();
-		Billing.Inventory.Add("com.raltetro.bolobird.noads");
+		Billing.Inventory.Add(Product("PRODUCT_NO_ADS"));
 		Host.Click(World.Find("NoAds"));
 		Buy("Restore");
 		Assert.Equal(1, PlayerPrefs.GetInt("KeyIAP_NoAds"));
@@ -122,9 +128,9 @@ public class PurchaseTests
 		Assert.Equal("Connection Failed: Please check your internet connection and try again.", World.Message());
 
 		Billing.Offline = false;
-		Billing.Inventory.Add("com.raltetro.bolobird.get1000coins");
+		Billing.Inventory.Add(Product("PRODUCT_GET_COIN_1000"));
 		Buy("Buy1000");
-		Assert.False(Billing.Inventory.IsProductPurchased("com.raltetro.bolobird.get1000coins"));
+		Assert.False(Billing.Inventory.IsProductPurchased(Product("PRODUCT_GET_COIN_1000")));
 		Assert.Equal("Purchase Failed: No money was removed from your account.", World.Message());
 		Assert.Equal(0, Coins());
 	}

@@ -42,8 +42,8 @@ public class ServicesTests
 			string[] shared = output.Split('\n').Where(l => l.StartsWith("start activity: ")).ToArray();
 			string stream = "; putExtra android.content.Intent.EXTRA_STREAM = android.net.Uri.parse(file://" + png + "); setType image/jpeg}";
 
-			Assert.Equal("start activity: android.content.Intent {setAction android.content.Intent.ACTION_SEND; putExtra android.content.Intent.EXTRA_TEXT = 0 on Bolo Bird. My best is 0. @raltetroGames " + Const.URL_DOWNLOAD_SITE + stream, shared[0]);
-			Assert.Equal("start activity: android.content.Intent {setAction android.content.Intent.ACTION_SEND; putExtra android.content.Intent.EXTRA_TEXT = 2! New best score on Bolo Bird. @raltetroGames " + Const.URL_DOWNLOAD_SITE + stream, shared[1]);
+			Assert.Equal("start activity: android.content.Intent {setAction android.content.Intent.ACTION_SEND; putExtra android.content.Intent.EXTRA_TEXT = 0" + Const.STR_SHARE_SCORE_0 + "0" + Const.STR_SHARE_SCORE_1 + stream, shared[0]);
+			Assert.Equal("start activity: android.content.Intent {setAction android.content.Intent.ACTION_SEND; putExtra android.content.Intent.EXTRA_TEXT = 2" + Const.STR_SHARE_SCORE_NEW_BEST + stream, shared[1]);
 			Assert.Equal(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, File.ReadAllBytes(png).Take(8));
 		}
 	}

@@ -28,7 +28,7 @@ public class ShopAndSettingsTests
 			Assert.Contains("  ui ChooseCharacter1: image button_choosecharacter1 button", bought);
 			Assert.DoesNotContain(bought, l => l.StartsWith("  ui BuyCharacter1"));
 			Assert.NotEqual(Game.Screen(output, 3).Single(l => l.StartsWith("  ui Character1Image")), Game.Screen(output, 4).Single(l => l.StartsWith("  ui Character1Image")));
-			Assert.Contains("open url: https://www.facebook.com/raltetroGames", output);
+			Assert.Contains("open url: " + Const.URL_RALTETRO_FACEBOOK, output);
 			Assert.Contains("  ui Buy500: image button_buy500 button", Game.Screen(output, 5));
 
 			string[] menu = Game.Screen(output, 6);

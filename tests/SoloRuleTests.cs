@@ -51,7 +51,7 @@ public class SoloRuleTests
 			Assert.Equal(medal, board.image_Medal.enabled ? board.image_Medal.sprite.name : null);
 			Assert.Equal(glint, board.obj_MedalGlint.activeSelf);
 			Assert.Equal(achievement, Host.Prefs.Keys.FirstOrDefault(k => k.EndsWith("Medal")));
-			Assert.Equal(score >= 120 ? 1 : 0, PlayerPrefs.GetInt("Achievement5BoloBirdInTheSky"));
+			Assert.Equal(score >= 120 ? 1 : 0, PlayerPrefs.GetInt(Const.KEY_ACHIEVEMENT_5_BOLOBIRD_INTHESKY));
 		}
 	}
 

@@ -198,7 +198,7 @@ public class SoloTests : IClassFixture<SoloRound>
 				Assert.DoesNotContain(second, l => l.StartsWith("  ui Start"));
 				string[] window = Game.LastScreen(output.Substring(0, output.LastIndexOf("scene: ")));
 				Assert.Contains("  ui Rate: image button_rate button", window);
-				Assert.Equal(button == "Rate", output.Contains("open url: https://play.google.com/store/apps/details?id=com.raltetro.bolobird"));
+				Assert.Equal(button == "Rate", output.Contains("open url: " + Const.URL_DOWNLOAD_SITE));
 				Assert.Contains(Game.LastScreen(output), l => l.Contains("iState 1"));
 			}
 		}

@@ -1,6 +1,6 @@
 // Stand-in for the engine's player loop, scene loading and prefab instancing. Unity has no such
 // class: the host program registers its scene builders here, makes prefabs, steps frames and
-// feeds taps, keys and clicks.
+// feeds taps and clicks.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,7 +23,6 @@ namespace UnityEngine
 		static bool building;
 		static string levelToLoad;
 		static bool tapQueued;
-		static readonly HashSet<KeyCode> keysQueued = new HashSet<KeyCode>();
 
 		/// <summary>Registers the builder that creates a scene's objects and wires their fields.</summary>
 		public static void AddScene(string name, Action build)
@@ -59,12 +58,6 @@ namespace UnityEngine
 		public static void Tap()
 		{
 			tapQueued = true;
-		}
-
-		/// <summary>A key released in the next frame.</summary>
-		public static void KeyUp(KeyCode key)
-		{
-			keysQueued.Add(key);
 		}
 
 		/// <summary>Where PlayerPrefs and Application.persistentDataPath live.</summary>
@@ -148,9 +141,7 @@ namespace UnityEngine
 		{
 			Time.NextFrame();
 			Input.mouseDown = tapQueued;
-			Input.keysUp = new HashSet<KeyCode>(keysQueued);
 			tapQueued = false;
-			keysQueued.Clear();
 
 			StartBehaviours();
 			foreach (string message in new[] { "FixedUpdate", "Update" })
@@ -187,7 +178,6 @@ namespace UnityEngine
 				MarkDestroyed(entry.Key);
 			}
 			Input.mouseDown = false;
-			Input.keysUp.Clear();
 			if (levelToLoad != null)
 			{
 				string name = levelToLoad;

@@ -17,11 +17,6 @@ namespace UnityEngine
 			get { return new Vector2(0f, 0f); }
 		}
 
-		public static implicit operator Vector3(Vector2 v)
-		{
-			return new Vector3(v.x, v.y, 0f);
-		}
-
 		public static implicit operator Vector2(Vector3 v)
 		{
 			return new Vector2(v.x, v.y);
@@ -42,10 +37,6 @@ namespace UnityEngine
 			this.x = x;
 			this.y = y;
 			this.z = z;
-		}
-
-		public Vector3(float x, float y) : this(x, y, 0f)
-		{
 		}
 
 		public static Vector3 zero

@@ -204,7 +204,6 @@ namespace UnityEngine
 	public sealed class Animator : Behaviour
 	{
 		internal string state;
-		internal string trigger;
 		internal readonly System.Collections.Generic.Dictionary<string, Events.UnityAction> clips = new System.Collections.Generic.Dictionary<string, Events.UnityAction>();
 
 		public static int StringToHash(string name)
@@ -225,7 +224,6 @@ namespace UnityEngine
 
 		public void SetTrigger(string name)
 		{
-			trigger = name;
 			Animate(name);
 		}
 
@@ -239,7 +237,6 @@ namespace UnityEngine
 
 		public void SetTrigger(int id)
 		{
-			trigger = "#" + id;
 		}
 	}
 

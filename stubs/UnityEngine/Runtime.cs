@@ -81,7 +81,6 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static bool mouseDown;
-		internal static HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 
 		public static bool GetMouseButtonDown(int button)
 		{
@@ -90,7 +89,7 @@ namespace UnityEngine
 
 		public static bool GetKeyUp(KeyCode key)
 		{
-			return keysUp.Contains(key);
+			return false;
 		}
 	}
 
@@ -151,13 +150,6 @@ namespace UnityEngine
 		{
 			Load();
 			values[key] = value;
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Load();
-			values.Clear();
 			Save();
 		}
 	}
