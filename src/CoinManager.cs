@@ -131,9 +131,8 @@ public class CoinManager : MonoBehaviour
 		if(iSpaceTimer > 0)
 		{
 			iSpaceTimer -= 1;
-			return;
 		}
-		if(iAnimTimer < iFrameDeltaTime)
+		else if(iAnimTimer < iFrameDeltaTime)
 		{
 			iAnimTimer += 1;
 		}
@@ -157,8 +156,7 @@ public class CoinManager : MonoBehaviour
 		}
 
 
-		// Spawning starts only after the animation check, so during the idle pause no new coin set
-		// is placed.
+		// Spawning is checked on every step, the idle pause included.
 		if(posSpawn.y < _camPosY + bottomBorderOffset)
 		{
 			Spawn();

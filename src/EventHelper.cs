@@ -80,8 +80,8 @@ public class EventHelper : MonoBehaviour
 			EventUpdateEvery20ms();
 		}
 
-        // Counts 0..6, so this event fires every 7th tick, about every 140 ms.
-        if(this.iTimer120ms < 6)
+        // Counts 0..5, so this event fires every 6th tick, every 120 ms.
+        if(this.iTimer120ms < 5)
         {
             iTimer120ms++;
         } 
@@ -95,8 +95,8 @@ public class EventHelper : MonoBehaviour
 			}
 		}// end if this.iTimer120ms
 
-        // Counts 0..5, so the 100 ms event fires every 6th tick, about every 120 ms.
-        if(this.iTimer100ms < 5)
+        // Counts 0..4, so the 100 ms event fires every 5th tick, every 100 ms.
+        if(this.iTimer100ms < 4)
         {
             iTimer100ms++;
         }else

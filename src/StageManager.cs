@@ -327,6 +327,7 @@ public class StageManager : MonoBehaviour
             if (posPlayer[i].y < this.camPosY + bottomBorderOffset_Player)
             {
                 OnCollision_P2SB();
+                continue;
             }
 
             // P2P
@@ -368,7 +369,7 @@ public class StageManager : MonoBehaviour
                 {
                     // Only the first frame of contact counts, so a lingering overlap neither kills
                     // nor bounces twice.
-                    if (this.collisionMatrix_P2E[i, j])
+                    if (this.collisionMatrix_P2E[i, j] || this.disabledPlayer[i])
                     {
                     }
                     else
@@ -381,6 +382,10 @@ public class StageManager : MonoBehaviour
                 {
                     this.collisionMatrix_P2E[i, j] = false;
                 }
+            }
+            if (this.disabledPlayer[i])
+            {
+                continue;
             }
 
             // P2C

@@ -29,7 +29,11 @@ public class MultiplayerRuleTests
 	public void TheLastOneStandingWinsAndNoneLeftIsADraw()
 	{
 		PlayerManager three = Round(3);
-		Die(three, 0);
+		// Player 1 falls past the screen bottom onto an enemy: one death, and the round goes on.
+		Transform enemy = Object.FindObjectsOfType<SpriteRenderer>().First(r => r.name.StartsWith("Enemy")).transform;
+		enemy.position = three.player[0].transform.position = Camera.main.transform.position - new Vector3(0f, 30f, 0f);
+		Host.Frames(1);
+		Assert.Equal(2, World.Field<int>(three, "iAlivePlayerCount"));
 		Assert.Equal(0, World.Field<int>(GUI_Manager_ForMultiPlayer.Instance, "iWinnerPlayerID"));
 		Die(three, 2);
 		Assert.Equal(1, World.Field<int>(GUI_Manager_ForMultiPlayer.Instance, "iWinnerPlayerID"));

@@ -40,7 +40,7 @@ public class ServicesTests
 			string output = game.Play(new[] { "seed 2", "frames 200", "click Start", "frames 30" }.Concat(die).Concat(new[] { "click Start", "frames 60" }).Concat(die).ToArray());
 			string png = Path.Combine(game.DataPath, "share.png");
 			string[] shared = output.Split('\n').Where(l => l.StartsWith("start activity: ")).ToArray();
-			string stream = "; putExtra android.content.Intent.EXTRA_STREAM = android.net.Uri.parse(file://" + png + "); setType image/jpeg}";
+			string stream = "; putExtra android.content.Intent.EXTRA_STREAM = android.net.Uri.parse(file://" + png + "); setType image/png}";
 
 			Assert.Equal("start activity: android.content.Intent {setAction android.content.Intent.ACTION_SEND; putExtra android.content.Intent.EXTRA_TEXT = 0" + Const.STR_SHARE_SCORE_0 + "0" + Const.STR_SHARE_SCORE_1 + stream, shared[0]);
 			Assert.Equal("start activity: android.content.Intent {setAction android.content.Intent.ACTION_SEND; putExtra android.content.Intent.EXTRA_TEXT = 2" + Const.STR_SHARE_SCORE_NEW_BEST + stream, shared[1]);

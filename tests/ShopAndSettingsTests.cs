@@ -55,7 +55,7 @@ public class ShopAndSettingsTests
 			string first = game.Play("frames 200", "click Settings", "frames 60", "click Audio", "show", "click Share", "click Rate", "click Facebook", "click Twitter", "click MoreGames", "click Exit", "frames 60", "show");
 			Assert.Contains("  ui Audio: image audio_off button", Game.Screen(first, 1));
 			Assert.DoesNotContain("sound:", first.Substring(first.IndexOf("scene: Settings")));
-			Assert.Contains("start activity: android.content.Intent {setAction android.content.Intent.ACTION_SEND; putExtra android.content.Intent.EXTRA_TEXT = " + Const.STR_SHARE_THE_GAME + "; setType image/jpeg}", first);
+			Assert.Contains("start activity: android.content.Intent {setAction android.content.Intent.ACTION_SEND; putExtra android.content.Intent.EXTRA_TEXT = " + Const.STR_SHARE_THE_GAME + "; setType text/plain}", first);
 			foreach (string page in new[] { Const.URL_DOWNLOAD_SITE, Const.URL_RALTETRO_FACEBOOK, Const.URL_RALTETRO_TWITTER, Const.URL_MORE_GAMES })
 			{
 				Assert.Contains("open url: " + page, first);

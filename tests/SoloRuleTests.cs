@@ -153,7 +153,7 @@ public class SoloRuleTests
 		Assert.Equal(birdBefore - 8000f, bird.position.y, 0.01f);
 
 		Transform next = moved.Where(t => t.name.StartsWith("Enemy") && t.position.y > bird.position.y).OrderBy(t => t.position.y).First();
-		bird.position = new Vector3(bird.position.x, next.position.y + 0.5f, bird.position.z);
+		bird.position = new Vector3(bird.position.x, next.position.y + 2.5f, bird.position.z);
 		string printed = World.Printed(() => Host.Frames(2));
 		Assert.Contains("sound: score", printed);
 	}
