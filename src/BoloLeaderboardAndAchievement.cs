@@ -74,8 +74,8 @@ public class BoloLeaderboardAndAchievement {
 	private void UploadScoreAndAchievement_OnShowGUI()
 	{
 		Code uploadScoreCode_T1 = new Code (
-			PlayerPrefs.GetInt ("Code1_Best_Score", 1401629141),
-			PlayerPrefs.GetInt ("Code2_Best_Score", 933881750), 
+			PlayerPrefs.GetInt ("Code1_Best_Score", Code.zeroCode1),
+			PlayerPrefs.GetInt ("Code2_Best_Score", Code.zeroCode2), 
 			10000);
 		UploadScore (uploadScoreCode_T1);
 		UploadAchievement ();
@@ -89,14 +89,14 @@ public class BoloLeaderboardAndAchievement {
 
 		isScoreUploading = true;
 		if (_bestScoreCode.GetValue () <= Code.GetValueOfCode(
-			PlayerPrefs.GetInt("Code1_Best_Score", 1401629141),
-			PlayerPrefs.GetInt("Code2_Best_Score", 933881750))) {
+			PlayerPrefs.GetInt("Code1_Best_Score", Code.zeroCode1),
+			PlayerPrefs.GetInt("Code2_Best_Score", Code.zeroCode2))) {
 			// Best score is not actually changed
 
 			// Upload the stored Daily Best score
 			uploadScoreCode = new Code(
-				PlayerPrefs.GetInt("Code1_Best_Score_Daily", 1401629141),
-				PlayerPrefs.GetInt("Code2_Best_Score_Daily", 933881750), 
+				PlayerPrefs.GetInt("Code1_Best_Score_Daily", Code.zeroCode1),
+				PlayerPrefs.GetInt("Code2_Best_Score_Daily", Code.zeroCode2), 
 				10000);
 		} else {
 			// Best score is actually changed
@@ -167,8 +167,8 @@ public class BoloLeaderboardAndAchievement {
 		if (result.IsSucceeded) {
 			// store the new score
 			if (uploadScoreCode.GetValue() > Code.GetValueOfCode(
-				PlayerPrefs.GetInt("Code1_Best_Score", 1401629141),
-				PlayerPrefs.GetInt("Code2_Best_Score", 933881750)))
+				PlayerPrefs.GetInt("Code1_Best_Score", Code.zeroCode1),
+				PlayerPrefs.GetInt("Code2_Best_Score", Code.zeroCode2)))
 			{
 				PlayerPrefs.SetInt("Code1_Best_Score", uploadScoreCode.code1);
 				PlayerPrefs.SetInt("Code2_Best_Score", uploadScoreCode.code2);

@@ -62,8 +62,8 @@ public class Characters_GUI_Manager : MonoBehaviour
 		// The coin balance is stored as two PlayerPrefs ints. These defaults are used when no
 		// coins have been saved yet.
 		codeCoin = new Code	(
-					PlayerPrefs.GetInt("Code1_Coin", 1401629141),
-					PlayerPrefs.GetInt("Code2_Coin", 933881750),
+					PlayerPrefs.GetInt("Code1_Coin", Code.zeroCode1),
+					PlayerPrefs.GetInt("Code2_Coin", Code.zeroCode2),
 					99999999
 					);
 
@@ -212,8 +212,8 @@ public class Characters_GUI_Manager : MonoBehaviour
 	public void OnIAPSucceed_GetCoins()
 	{
 		codeCoin = new Code	(
-					PlayerPrefs.GetInt("Code1_Coin", 1401629141),
-					PlayerPrefs.GetInt("Code2_Coin", 933881750),
+					PlayerPrefs.GetInt("Code1_Coin", Code.zeroCode1),
+					PlayerPrefs.GetInt("Code2_Coin", Code.zeroCode2),
 					99999999
 					);
 

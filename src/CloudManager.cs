@@ -52,7 +52,7 @@ public class CloudManager : MonoBehaviour
 		transCloud = _transCloud;
 		// Cloud 0 is seeded first because Spawn places each cloud relative to the current top
 		// cloud, starting from index 0.
-		transCloud[0].position = new Vector3(Random.Range(-10.46f, 10.46f), -7, 0);
+		transCloud[0].position = new Vector3(Random.Range(Const.F_LEFT_BORDER_FOR_CLOUD, Const.F_RIGHT_BORDER_FOR_CLOUD), -7, 0);
 
 		for(i = 0; i<transCloud.Length; i++)
 		{
@@ -108,13 +108,13 @@ public class CloudManager : MonoBehaviour
 		// Picks x at least 4 units from the top cloud on a 20.92-wide wrapped band; e.g. top at 0
 		// gives 4..16.92, with values above 10.46 wrapped to the left side.
 		posNew.x = Random.Range(posTopCloud.x + 4, posTopCloud.x - 4 + 20.92f);
-		if(posNew.x > 10.46f)
+		if(posNew.x > Const.F_RIGHT_BORDER_FOR_CLOUD)
 		{
 			posNew.x -= 20.92f;
 		}
 		
 		// Each respawned cloud becomes the new top, 7.55 to 8.55 above the last one.
-		posNew.y = posTopCloud.y + Random.Range(7.55f, 8.55f);
+		posNew.y = posTopCloud.y + Random.Range(Const.F_CLOUD_DISTANCE_MIN, Const.F_CLOUD_DISTANCE_MAX);
 		
 		transCloud[_index].position = posNew;
 		topCloudIndex = _index;
@@ -129,7 +129,7 @@ public class CloudManager : MonoBehaviour
 			
 
 			// Wraps clouds pushed past the right edge by the drift back by the full band width.
-			if(posCurrent.x > 10.46f)
+			if(posCurrent.x > Const.F_RIGHT_BORDER_FOR_CLOUD)
 			{
 				transCloud[i].Translate(-20.92f, 0, 0);
 			}

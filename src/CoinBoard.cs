@@ -76,8 +76,8 @@ public class CoinBoard : MonoBehaviour
 
 	public void Print()
 	{
-		PrintNumber_RightAligned(a_ImageCoin, a_SpriteNumber, Code.GetValueOfCode(	PlayerPrefs.GetInt("Code1_Coin", 1401629141),
-																					PlayerPrefs.GetInt("Code2_Coin", 933881750)).ToString());
+		PrintNumber_RightAligned(a_ImageCoin, a_SpriteNumber, Code.GetValueOfCode(	PlayerPrefs.GetInt("Code1_Coin", Code.zeroCode1),
+																					PlayerPrefs.GetInt("Code2_Coin", Code.zeroCode2)).ToString());
 	}
 	
 	/// <summary>
@@ -87,8 +87,8 @@ public class CoinBoard : MonoBehaviour
 	public void PrintAndSave()
 	{
 		
-		codeCoin.AddValueByCode	(	PlayerPrefs.GetInt("Code1_Coin", 1401629141),
-									PlayerPrefs.GetInt("Code2_Coin", 933881750)
+		codeCoin.AddValueByCode	(	PlayerPrefs.GetInt("Code1_Coin", Code.zeroCode1),
+									PlayerPrefs.GetInt("Code2_Coin", Code.zeroCode2)
 								);
 
 		if (!AntiSpeedHack.Instance.isCheater)

@@ -134,7 +134,7 @@ public class EnemyManager : MonoBehaviour
 			
 			// Bounces off the ±5.7 walls by reflecting the overshoot; e.g. x 5.9 becomes 5.5 and
 			// the sprite flips to face left.
-			if(_posCurrent.x > 5.7f)
+			if(_posCurrent.x > Const.F_RIGHT_BORDER_FOR_ENEMY)
 			{
 				localScale.x = -1;
 				trans.localScale = localScale;
@@ -142,7 +142,7 @@ public class EnemyManager : MonoBehaviour
 				_posCurrent.x = 11.4f - _posCurrent.x;
 				
 			}
-			else if(_posCurrent.x < -5.7f)
+			else if(_posCurrent.x < Const.F_LEFT_BORDER_FOR_ENEMY)
 			{
 				localScale.x = 1;
 				trans.localScale = localScale;
@@ -179,9 +179,9 @@ public class EnemyManager : MonoBehaviour
 		
 		public void Spawn(ref Vector3 _posTopEnemy)
 		{
-			_posTopEnemy.y += 6.8f;
+			_posTopEnemy.y += Const.F_ENEMY_DISTANCE;
 
-			_posTopEnemy.x = Random.Range(-5.7f, 5.7f);
+			_posTopEnemy.x = Random.Range(Const.F_LEFT_BORDER_FOR_ENEMY, Const.F_RIGHT_BORDER_FOR_ENEMY);
 			
 			trans.position = _posTopEnemy;
 			

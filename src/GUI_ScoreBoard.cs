@@ -46,8 +46,8 @@ public class GUI_ScoreBoard : MonoBehaviour
 		}
 
 		codeBestScore = new Code(
-									PlayerPrefs.GetInt(key_BestScore_Code1, 1401629141),
-									PlayerPrefs.GetInt(key_BestScore_Code2, 933881750),
+									PlayerPrefs.GetInt(key_BestScore_Code1, Code.zeroCode1),
+									PlayerPrefs.GetInt(key_BestScore_Code2, Code.zeroCode2),
 									10000
 								);
 	}
@@ -101,12 +101,12 @@ public class GUI_ScoreBoard : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("DateTime_Day", _thisDayTime);
 			
-			PlayerPrefs.SetInt(key_BestScoreDaily_Code1, 1401629141);
-			PlayerPrefs.SetInt(key_BestScoreDaily_Code2, 933881750);
+			PlayerPrefs.SetInt(key_BestScoreDaily_Code1, Code.zeroCode1);
+			PlayerPrefs.SetInt(key_BestScoreDaily_Code2, Code.zeroCode2);
 		}
 		
-		if (codeScore.GetValue() > Code.GetValueOfCode(	PlayerPrefs.GetInt(key_BestScoreDaily_Code1, 1401629141),
-														PlayerPrefs.GetInt(key_BestScoreDaily_Code2, 933881750)) )
+		if (codeScore.GetValue() > Code.GetValueOfCode(	PlayerPrefs.GetInt(key_BestScoreDaily_Code1, Code.zeroCode1),
+														PlayerPrefs.GetInt(key_BestScoreDaily_Code2, Code.zeroCode2)) )
 		{
 			if (!AntiSpeedHack.Instance.isCheater)
 			{

@@ -254,7 +254,7 @@ public class Player : MonoBehaviour
 	private void SetDirection(ref float _posPlayer_X)
 	{
 		//用于opposite状态的方向改变
-		if(_posPlayer_X > 7.1f)
+		if(_posPlayer_X > Const.F_RIGHT_BORDER_FOR_CHARACTER)
 		{
 			vector3_Velocity.x = -7;
 			
@@ -266,7 +266,7 @@ public class Player : MonoBehaviour
 			posHat.z = 0.01f;
 			transform_Hat.localPosition = posHat;
 		}
-		else if(_posPlayer_X < -7.1f)
+		else if(_posPlayer_X < Const.F_LEFT_BORDER_FOR_CHARACTER)
 		{
 			vector3_Velocity.x = 7;
 			
@@ -280,11 +280,11 @@ public class Player : MonoBehaviour
 	}
 	private void SetDirection_AfterDead(float _posPlayer_X)
 	{
-		if(_posPlayer_X > 7.1f)
+		if(_posPlayer_X > Const.F_RIGHT_BORDER_FOR_CHARACTER)
 		{
 			vector3_Velocity.x = -7;			
 		}
-		else if(_posPlayer_X < -7.1f)
+		else if(_posPlayer_X < Const.F_LEFT_BORDER_FOR_CHARACTER)
 		{
 			vector3_Velocity.x = 7;			
 		}
