@@ -33,16 +33,16 @@ public class CameraManager : MonoBehaviour
 		// portrait gives size 14.22.
 		Camera.main.orthographicSize = 16f * Screen.height / Screen.width / 2f;
 
-		float iOffset = Camera.main.ViewportToWorldPoint(Vector3.zero).y;
+		float screenBottomY = Camera.main.ViewportToWorldPoint(Vector3.zero).y;
 		// Clamp so the screen bottom sits between -8.5 and -4.2 in world y, keeping the ground in
 		// view on any aspect.
-		if(iOffset < -8.5f)
+		if(screenBottomY < -8.5f)
 		{
-			transCam.Translate(0, -8.5f - iOffset, 0);
+			transCam.Translate(0, -8.5f - screenBottomY, 0);
 		}
-		else if(iOffset > -4.2f)
+		else if(screenBottomY > -4.2f)
 		{
-			transCam.Translate(0, -4.2f - iOffset, 0);
+			transCam.Translate(0, -4.2f - screenBottomY, 0);
 		}
 
 

@@ -97,33 +97,33 @@ public class GUI_Manager : GUIManagerBase
         _aNum[4] = (_score / 10000) % 10;
 
         // Number of digits to show, with a minimum of 1 so a score of 0 still shows a single "0".
-        int sica;
+        int digit;
 
         if (_aNum[4] != 0)
         {
-            sica = 5;
+            digit = 5;
         }
         else
         {
             if (_aNum[3] != 0)
             {
-                sica = 4;
+                digit = 4;
             }
             else
             {
                 if (_aNum[2] != 0)
                 {
-                    sica = 3;
+                    digit = 3;
                 }
                 else
                 {
                     if (_aNum[1] != 0)
                     {
-                        sica = 2;
+                        digit = 2;
                     }
                     else
                     {
-                        sica = 1;
+                        digit = 1;
                     }
                 }
             }
@@ -133,10 +133,10 @@ public class GUI_Manager : GUIManagerBase
 
         for (int i = 0; i < image_Score.Length; i++)
         {
-            if (i < sica)
+            if (i < digit)
             {
                 // Reverses the order, so image 0 gets the highest digit.
-                int num = _aNum[sica - 1 - i];
+                int num = _aNum[digit - 1 - i];
                 image_Score[i].enabled = true;
                 image_Score[i].sprite = sprite_Num[num];
                 image_Score[i].SetNativeSize();

@@ -112,31 +112,31 @@ public class StageManager : MonoBehaviour
 
         if (this.camPosY > 3000f)
         {
-            float val = -8000f;
+            float distanceY = -8000f;
 
             // Lowered far below the shifted stage so the ground check cannot fire again after the
             // shift.
             this.collisionHeight_P2G = -20000f;
 
-            this.transCam.Translate(0, val, 0);
+            this.transCam.Translate(0, distanceY, 0);
             for (i = 0; i < transEnemy.Length; i++)
             {
-                transEnemy[i].Translate(0, val, 0);
+                transEnemy[i].Translate(0, distanceY, 0);
             }
             for (i = 0; i < transPlayer.Length; i++)
             {
-                transPlayer[i].Translate(0, val, 0, Space.World);	// transform.Translate, for CharacterController, must be Space.World
+                transPlayer[i].Translate(0, distanceY, 0, Space.World);	// transform.Translate, for CharacterController, must be Space.World
                 // Score heights are world y values and must shift with the players, or no enemy
                 // would count until the players climbed back 8000 units.
-                this.scoreRecordHeight[i] += val;
+                this.scoreRecordHeight[i] += distanceY;
             }
 
-            this.managerEnemy.OnStageParallelMove(val);
-            this.managerCloud.OnStageParallelMove(val);
-            this.managerCoin.OnStageParallelMove(val);
-            this.managerBGParallax.OnStageParallelMove(val);
+            this.managerEnemy.OnStageParallelMove(distanceY);
+            this.managerCloud.OnStageParallelMove(distanceY);
+            this.managerCoin.OnStageParallelMove(distanceY);
+            this.managerBGParallax.OnStageParallelMove(distanceY);
 
-            Anim_Effect_Helper.Instance.OnStageParallelMove(val);
+            Anim_Effect_Helper.Instance.OnStageParallelMove(distanceY);
         }
     }
 

@@ -10,12 +10,11 @@ public class Window : MonoBehaviour {
 
 	private Blackdrop blackdrop;
 
-	public void Initialize (string _title, string _text, float _h, float _w) {
+	public void Initialize (string _title, string _text, float _w, float _h) {
 		text_Title.text = _title;
 		text_Text.text = _text;
-		// sizeDelta x takes _h and y takes _w, so callers passing 150, 100 get a box 150 wide and
-		// 100 high.
-		rectTransform_Window.sizeDelta = new Vector2(_h , _w);
+		// Callers passing 150, 100 get a box 150 wide and 100 high.
+		rectTransform_Window.sizeDelta = new Vector2(_w , _h);
 		OpenWindow();
 	}
 

@@ -14,7 +14,7 @@ public class WindowHelper : MonoBehaviour {
 		Instance = this;
 	}
 
-	public void CreateWindow (string _title, string _text, float _h, float _w) {
+	public void CreateWindow (string _title, string _text, float _w, float _h) {
 		RectTransform _r = Instantiate(prefab_Window, transform_Canvas.position, Quaternion.identity) as RectTransform;
 		// After reparenting, zero offsets pin the edges to the prefab's anchors. Scale is reset
 		// because keeping world position can leave a non-1 scale.
@@ -25,7 +25,7 @@ public class WindowHelper : MonoBehaviour {
 		// Last sibling renders above earlier canvas children, so each new window covers the ones
 		// before it.
 		_r.SetAsLastSibling();
-		_r.GetComponent<Window>().Initialize(_title, _text, _h, _w);
+		_r.GetComponent<Window>().Initialize(_title, _text, _w, _h);
 	}
 	/// <summary>
 	/// This window gets no blackdrop and no duplicate check.
