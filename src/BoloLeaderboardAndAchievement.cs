@@ -73,11 +73,10 @@ public class BoloLeaderboardAndAchievement {
 
 	private void UploadScoreAndAchievement_OnShowGUI()
 	{
-		Code uploadScoreCode_T1 = new Code (
+		UploadScore (new Code (
 			PlayerPrefs.GetInt ("Code1_Best_Score", Code.zeroCode1),
 			PlayerPrefs.GetInt ("Code2_Best_Score", Code.zeroCode2), 
-			10000);
-		UploadScore (uploadScoreCode_T1);
+			10000));
 		UploadAchievement ();
 	}
 

@@ -33,7 +33,7 @@ public class BoloShare : MonoBehaviour
         screenShot.ReadPixels(new Rect(0, 0, width, height), 0, 0);
         screenShot.Apply();
         byte[] dataToSave = screenShot.EncodeToPNG();
-        string path = System.IO.Path.Combine(Application.persistentDataPath, "share.png");
+        string path = Path.Combine(Application.persistentDataPath, "share.png");
 
         // Deletes any earlier capture so each share writes a fresh file under the same name.
         if (File.Exists(path))
@@ -69,7 +69,6 @@ public class BoloShare : MonoBehaviour
         intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), _txt);
 
-        AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
         intentObject.Call<AndroidJavaObject>("setType", "text/plain");
         AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         var currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

@@ -61,14 +61,14 @@ public class GUI_Manager_ForMultiPlayer : GUIManagerBase
 		}
 
 		// First time on play multiplayer mode
-		if (UnityEngine.PlayerPrefs.GetInt("HasMultiplayerModeBeenPlayed") == 0)
+		if (PlayerPrefs.GetInt("HasMultiplayerModeBeenPlayed") == 0)
 		{
 			gameObj_ModeAndCharacterSettings.SetActive(true);
 		}
 
 		// The stored count is clamped to 2..4 because the controller and scoreboard setup only
 		// handle those three counts.
-		iPlayerAmount = UnityEngine.PlayerPrefs.GetInt("Mutiplayer_Player_AMOUNT", 2);
+		iPlayerAmount = PlayerPrefs.GetInt("Mutiplayer_Player_AMOUNT", 2);
 		if (iPlayerAmount < 2)
 		{
 			iPlayerAmount = 2;
@@ -85,14 +85,14 @@ public class GUI_Manager_ForMultiPlayer : GUIManagerBase
 		// reloads the controller appears without animation and play starts at once.
 		if (_IS_FIRST_PLAY)
 		{
-			UnityEngine.Object.Destroy(buttonExitVsMode.gObj);
+			Destroy(buttonExitVsMode.gObj);
 			mainButtons.AppearDirectly();
 		}
 		else
 		{
 			if (iGameModeID == 0)
 			{
-				UnityEngine.Object.Destroy(buttonExitVsMode.gObj);
+				Destroy(buttonExitVsMode.gObj);
 			}
 			else
 			{

@@ -21,8 +21,8 @@ public class Item_CharacterSelector : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
-		iActiveHatID = UnityEngine.PlayerPrefs.GetInt("Active_Hat_ID_" + iPlayerID.ToString());
-		iActiveCharacterID = UnityEngine.PlayerPrefs.GetInt("Active_Character_ID_" + iPlayerID.ToString());
+		iActiveHatID = PlayerPrefs.GetInt("Active_Hat_ID_" + iPlayerID.ToString());
+		iActiveCharacterID = PlayerPrefs.GetInt("Active_Character_ID_" + iPlayerID.ToString());
 		image_Hat.sprite = value_Skin.a_Sprite_Hat[iActiveHatID];
 		a_Button_ChangeHat[0].onClick.AddListener(()=>ButtonOnClick_ChangeHat(true));
 		a_Button_ChangeHat[1].onClick.AddListener(()=>ButtonOnClick_ChangeHat(false));
@@ -46,7 +46,7 @@ public class Item_CharacterSelector : MonoBehaviour
 			ChangeArrayIndex(ref iActiveHatID, _isReduceOrAdd, value_Skin.a_Sprite_Hat.Length);
 		}while (! value_Skin.a_IsHatUnlocked[iActiveHatID]);
 
-		UnityEngine.PlayerPrefs.SetInt("Active_Hat_ID_" + iPlayerID.ToString(), iActiveHatID);
+		PlayerPrefs.SetInt("Active_Hat_ID_" + iPlayerID.ToString(), iActiveHatID);
 		SetSkin();
 	}
 
@@ -58,7 +58,7 @@ public class Item_CharacterSelector : MonoBehaviour
 			ChangeArrayIndex(ref iActiveCharacterID, _isReduceOrAdd, value_Skin.a_Sprite_CharacterFrame_0.Length);
 		}while (! value_Skin.a_IsCharacterUnlocked[iActiveCharacterID]);
 
-		UnityEngine.PlayerPrefs.SetInt("Active_Character_ID_" + iPlayerID.ToString(), iActiveCharacterID);
+		PlayerPrefs.SetInt("Active_Character_ID_" + iPlayerID.ToString(), iActiveCharacterID);
 		SetSkin();
 	}
 

@@ -16,16 +16,16 @@ public class ModeAndCharacterSettings : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
-		iPlayerAmount = UnityEngine.PlayerPrefs.GetInt("Mutiplayer_Player_AMOUNT", 2);
+		iPlayerAmount = PlayerPrefs.GetInt("Mutiplayer_Player_AMOUNT", 2);
 		if (iPlayerAmount < 2)
 		{
 			iPlayerAmount = 2;
-			UnityEngine.PlayerPrefs.SetInt("Mutiplayer_Player_AMOUNT", iPlayerAmount);
+			PlayerPrefs.SetInt("Mutiplayer_Player_AMOUNT", iPlayerAmount);
 		}
 		else if (iPlayerAmount > 4)
 		{
 			iPlayerAmount = 4;
-			UnityEngine.PlayerPrefs.SetInt("Mutiplayer_Player_AMOUNT", iPlayerAmount);
+			PlayerPrefs.SetInt("Mutiplayer_Player_AMOUNT", iPlayerAmount);
 		}
 		Update_CharacterSelectorPanel_And_AddAndRemoveCharacterPanel();
 		// Add and remove stop at 4 and 2. The count is saved after every press, even when it did
@@ -36,7 +36,7 @@ public class ModeAndCharacterSettings : MonoBehaviour
 				iPlayerAmount ++;
 			}
 			Update_CharacterSelectorPanel_And_AddAndRemoveCharacterPanel();
-			UnityEngine.PlayerPrefs.SetInt("Mutiplayer_Player_AMOUNT", iPlayerAmount);
+			PlayerPrefs.SetInt("Mutiplayer_Player_AMOUNT", iPlayerAmount);
 		});
 		btn_RemoveCharacter.onClick.AddListener(()=>{
 			if (iPlayerAmount > 2)
@@ -44,12 +44,12 @@ public class ModeAndCharacterSettings : MonoBehaviour
 				iPlayerAmount --;
 			}
 			Update_CharacterSelectorPanel_And_AddAndRemoveCharacterPanel();
-			UnityEngine.PlayerPrefs.SetInt("Mutiplayer_Player_AMOUNT", iPlayerAmount);
+			PlayerPrefs.SetInt("Mutiplayer_Player_AMOUNT", iPlayerAmount);
 		});
 		btn_Confirm.onClick.AddListener(()=>{
 			// Setting this flag stops the settings panel from opening automatically on later loads
 			// of the multiplayer scene.
-			UnityEngine.PlayerPrefs.SetInt("HasMultiplayerModeBeenPlayed", 1);
+			PlayerPrefs.SetInt("HasMultiplayerModeBeenPlayed", 1);
 			Sound_Helper.Instance.MakeSound_button_click();
 			SceneReseter.Reset_SoloAndMultiplayerMode();
 			SceneLoader.Instance.FadeAndLoadScene("MultiplayerMode");

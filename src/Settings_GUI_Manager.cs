@@ -31,8 +31,7 @@ public class Settings_GUI_Manager : MonoBehaviour
         isAudioOff = PlayerPrefs.GetInt("Settings_Is_Audio_OFF", 0);
         // The sprites must match the saved audio state before the first click.
         image_AudioButton.sprite = a_Sprite_AudioButton_0[isAudioOff];
-        SpriteState spriteState;
-        spriteState = new SpriteState();
+        SpriteState spriteState = new SpriteState();
         spriteState.pressedSprite = a_Sprite_AudioButton_1[isAudioOff];
         button_Audio.spriteState = spriteState;
 
@@ -55,8 +54,7 @@ public class Settings_GUI_Manager : MonoBehaviour
         Sound_Helper.Instance.LoadPlayerPrefs();
         Sound_Helper.Instance.MakeSound_button_click();
         image_AudioButton.sprite = a_Sprite_AudioButton_0[isAudioOff];
-        SpriteState spriteState;
-        spriteState = new SpriteState();
+        SpriteState spriteState = new SpriteState();
         // The pressed sprite is swapped together with the normal one so both match the new state.
         spriteState.pressedSprite = a_Sprite_AudioButton_1[isAudioOff];
         button_Audio.spriteState = spriteState;

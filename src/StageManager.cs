@@ -201,11 +201,11 @@ public class StageManager : MonoBehaviour
 
         // Half the visible height of a 16-unit-wide view, plus 2. Example: a 1920x1080 portrait
         // screen gives -(16*1.778/2+2) = -16.22.
-        this.bottomBorderOffset_Player = -(16f * ((float)Screen.height / (float)Screen.width) / 2f + 2f);
+        this.bottomBorderOffset_Player = -(16f * ((float)Screen.height / Screen.width) / 2f + 2f);
 
         // Enough enemies to fill the screen height at F_ENEMY_DISTANCE spacing, plus one. Example:
         // ratio 1.778 gives 1+ceil(16/6.8*1.778) = 1+ceil(4.18) = 6.
-        int iEnemyNumOnEachStage = (1 + Mathf.CeilToInt(16f / Const.F_ENEMY_DISTANCE * (float)Screen.height / (float)Screen.width));
+        int iEnemyNumOnEachStage = (1 + Mathf.CeilToInt(16f / Const.F_ENEMY_DISTANCE * Screen.height / Screen.width));
         this.transEnemy = new Transform[iEnemyNumOnEachStage];
         this.posEnemy = new Vector3[this.transEnemy.Length];
         this.posEnemy_ForCollision = new Vector3[this.transEnemy.Length];
@@ -215,7 +215,7 @@ public class StageManager : MonoBehaviour
         }
         this.managerEnemy.Initialize(this.transEnemy, sceneBottomY_ForEnemy);
 
-        int iCloudNumOnEachStage = (1 + Mathf.CeilToInt(16f / Const.F_CLOUD_DISTANCE_MIN * (float)Screen.height / (float)Screen.width));
+        int iCloudNumOnEachStage = (1 + Mathf.CeilToInt(16f / Const.F_CLOUD_DISTANCE_MIN * Screen.height / Screen.width));
         Transform[] transCloud = new Transform[iCloudNumOnEachStage];
         for (this.i = 0; i < transCloud.Length; this.i++)
         {

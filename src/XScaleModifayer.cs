@@ -23,7 +23,7 @@ public class XScaleModifayer : MonoBehaviour {
 
         // M is XMaxSize percent of the screen width. For example, 10 on a 1080-pixel screen gives
         // 108.
-        float M = ((float)Screen.width / (float)100) * XMaxSize;
+        float M = (Screen.width / 100f) * XMaxSize;
 
         // With scaleDownOnly, objects already narrower than M keep their scale.
         if(rect.width < M && scaleDownOnly) return;
