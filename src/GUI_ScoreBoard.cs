@@ -95,7 +95,7 @@ public class GUI_ScoreBoard : MonoBehaviour
 	{
 		// Ticks are converted to whole hours, shifted by 8 hours, then divided into days. The day
 		// number changes every 24 hours at that shifted boundary.
-		int _thisDayTime = (int)((System.DateTime.UtcNow.Ticks/10000000/3600-8)/24);
+		int _thisDayTime = (int)((System.DateTime.UtcNow.Ticks/System.TimeSpan.TicksPerSecond/3600-8)/24);
 		// On a new day the daily best is reset to the default code before it is compared.
 		if (_thisDayTime != PlayerPrefs.GetInt("DateTime_Day", 0))
 		{
